@@ -76,7 +76,10 @@ namespace MigrateToEnterpriseRx
             string cwd = Directory.GetCurrentDirectory();
             bool match = NormalizePath(sPath) == NormalizePath(cwd);
             if (!match)
+            {
                 MessageBox.Show("You must run this utility in the PPART folder on your server machine. The current folder is not that folder. Please try again in the correct folder. The program will exit when you click OK.", "Start Migration to draleRex Prescribing", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.Close();
+            }
         }
 
         // need all so the user won't be able to click OK without having fulfilled the requirements
@@ -242,7 +245,7 @@ namespace MigrateToEnterpriseRx
         private bool UpdateUpdaterConfig(string sMRPath, bool bMigrate)
         {
             bool bOK = false;
-            string fullPath = Path.Combine(sMRPath, @"Updater\PMSI.Installer.Updater.Manager.exe.config");
+            string fullPath = Path.Combine(sMRPath, "Updater", "PMSI.Installer.Updater.Manager.exe.config");
             try
             {
                 if (!string.IsNullOrEmpty(sMRPath))
