@@ -59,12 +59,17 @@ namespace MigrateToEnterpriseRx.Tests
             return XDocument.Load(Config).Descendants("setting").Where(s => s.Attribute("name").Value == "AmazonBucket").Select(s => s.Value).ToArray();
         }
 
-        private string UpdaterLog()
+        // The lines of Updater.log once the Updater stand-in has run iRuns times (or after 10 seconds).
+        private string[] UpdaterLog(int iRuns)
         {
             string sLog = Path.Combine(sPPart, "Updater", "Updater.log");
-            for (int i = 0; i < 100 && !File.Exists(sLog); i++)
+            string[] lines = new string[0];
+            for (int i = 0; i < 100 && lines.Length < iRuns; i++)
+            {
                 Thread.Sleep(100);
-            return File.ReadAllText(sLog);
+                lines = File.Exists(sLog) ? File.ReadAllLines(sLog) : lines;
+            }
+            return lines;
         }
 
         // Creates the window as Program does and hands it, once shown, to act. Each message box shown meanwhile is
@@ -203,7 +208,7 @@ namespace MigrateToEnterpriseRx.Tests
             string NL = Environment.NewLine;
             Assert.Equal(NL + "False" + NL + NL + NL, File.ReadAllText(Rollback));
             Assert.Equal(new[] { "11.2" }, Buckets());
-            Assert.Contains("AmazonBucket 11.2", UpdaterLog());
+            Assert.Equal(new[] { "Updating from AmazonBucket 11.2" }, UpdaterLog(1));
         }
 
         // Presses Enter, as a user would, on the window with that title once it shows.
@@ -223,16 +228,18 @@ namespace MigrateToEnterpriseRx.Tests
             Assert.Equal("true true", Marks());
             Assert.Equal(new[] { "1042", "True", "3f2504e0-4f89-11d3-9a0c-0305e82c3301", "D-7" }, File.ReadAllLines(Rollback));
             Assert.Equal(new[] { "11.2" }, Buckets());
-            Assert.Contains("AmazonBucket 11.2", UpdaterLog());
+            Assert.Equal(new[] { "Updating from AmazonBucket 11.2" }, UpdaterLog(1));
 
             Migrate(); // the setting that is there already is not added twice
             Assert.Equal(new[] { "11.2" }, Buckets());
+            Assert.Equal(2, UpdaterLog(2).Length);
         }
 
         [Fact]
         public void RollingBackClearsClearinghouseMarksAndUpdaterSetting()
         {
             Migrate();
+            UpdaterLog(1); // the Updater has run
             RollBack();
 
             Assert.StartsWith("Migration rollback is complete", messages.Last());
