@@ -28,8 +28,8 @@ namespace MigrateToEnterpriseRx
             {
                 try // write dummy rollback file
                 {
-                    string sarText = string.Format("{0}False{1}{2}{3}", NEW_LINE, NEW_LINE, NEW_LINE, NEW_LINE);
-                    File.WriteAllText(sFullPath, sarText);
+                    string sRollbackText = string.Format("{0}False{1}{2}{3}", NEW_LINE, NEW_LINE, NEW_LINE, NEW_LINE);
+                    File.WriteAllText(sFullPath, sRollbackText);
                 }
                 catch (Exception ex)
                 {
@@ -115,8 +115,8 @@ namespace MigrateToEnterpriseRx
                             {
                                 try // write rollback file
                                 {
-                                    String sarText = string.Format("{0}{1}{2}{3}{4}{5}{6}{7}", iActivationsUID, NEW_LINE, bIsOrganizationOwner, NEW_LINE, gClinicOrgID, NEW_LINE, sDeactivationCode != null ? sDeactivationCode : "", NEW_LINE);
-                                    File.WriteAllText(sFullPath, sarText);
+                                    String sRollbackText = string.Format("{0}{1}{2}{3}{4}{5}{6}{7}", iActivationsUID, NEW_LINE, bIsOrganizationOwner, NEW_LINE, gClinicOrgID, NEW_LINE, sDeactivationCode != null ? sDeactivationCode : "", NEW_LINE);
+                                    File.WriteAllText(sFullPath, sRollbackText);
                                 }
                                 catch (Exception ex)
                                 {
